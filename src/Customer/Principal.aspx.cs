@@ -1,0 +1,60 @@
+using System;
+using System.Configuration;
+using System.Web.Services;
+using System.Threading.Tasks;
+using SrPagoApi;
+using System.Web.UI.WebControls;
+using SrPagoApi.Response;
+
+namespace GardeRix.Customer
+{
+    public partial class Principal : System.Web.UI.Page
+    {
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            var customers = Task.Run(async () =>
+            {
+                var result = await GetCustomers();
+                return result;
+            }).GetAwaiter().GetResult();
+            grCustomers.DataSource = customers.result.customers;
+            grCustomers.DataBind();
+
+
+        }
+        public static async Task<CustomerListResponse> GetCustomers()
+        {
+            try
+            {
+                SrPago.ApiKey = ConfigurationManager.AppSettings.Get("ApiKey");
+                SrPago.ApiSecret = ConfigurationManager.AppSettings.Get("ApiSecret");
+                SrPago.LiveMode = Boolean.Parse(ConfigurationManager.AppSettings.Get("LiveMode"));
+
+                CustomerService customerService = new CustomerService();
+                var customers = await customerService.List();
+                return customers;
+
+
+            }
+            catch (InvalidParamException ex)
+            {
+                Console.WriteLine(ex.Message);
+                Console.WriteLine(ex.StackTrace);
+            }
+            catch (SrPagoException ex)
+            {
+                Console.WriteLine(ex.Message);
+                Console.WriteLine(ex.StackTrace);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                Console.WriteLine(ex.StackTrace);
+
+            }
+            return null;
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace GardeRix
+{
+	public class Master : System.Web.UI.MasterPage
+	{
+
+	}
+}
