@@ -3,6 +3,7 @@ namespace GardeRix.Tests;
 public class CustomerTests
 {
     private readonly Site site = new();
+    private readonly string unique = Guid.NewGuid().ToString("N")[..8];
 
     [Fact]
     public async Task CreateRegistersEachCustomer()
@@ -15,5 +16,64 @@ public class CustomerTests
     public async Task CreateWithoutNameIsAnError()
     {
         Assert.StartsWith("Error: ", await site.CreateCustomer(""));
+    }
+
+    [Fact]
+    public async Task ListShowsEveryCustomerWithItsLinks()
+    {
+        var first = await site.RegisterCustomer("Eva" + unique);
+        var second = await site.RegisterCustomer("Raul" + unique);
+        Assert.NotEqual(first, second);
+        var list = await site.Get("Customer/Principal.aspx");
+        foreach (var id in new[] { first, second })
+            foreach (var page in new[] { "View.aspx", "Card/Create.aspx", "Charge.aspx" })
+                Assert.Contains("href=\"" + page + "?id=" + id + "\"", list);
+    }
+
+    [Fact]
+    public async Task ViewShowsTheCustomer()
+    {
+        var id = await site.RegisterCustomer("Sara" + unique);
+        var view = await site.Get("Customer/View.aspx?id=" + id);
+        Assert.Matches("lbName\">Sara" + unique + "<", view);
+        Assert.Matches("lbEmail\">Sara" + unique + "@example.test<", view);
+        Assert.Matches("lbActive\">SI<", view);
+    }
+
+    [Fact]
+    public async Task CardsAddedByTokenShowOnViewAndCharge()
+    {
+        var id = await site.RegisterCustomer("Tomas" + unique);
+        Assert.Contains("Tomas" + unique, await site.Get("Customer/Card/Create.aspx?id=" + id));
+        foreach (var token in new[] { "tok_a" + unique, "tok_b" + unique })
+            Assert.Equal("Success", await site.Call("Customer/Card/Create.aspx", "PostCustomerCardAction", new { TokenCard = token }));
+
+        var view = await site.Get("Customer/View.aspx?id=" + id);
+        var charge = await site.Get("Customer/Charge.aspx?id=" + id);
+        foreach (var token in new[] { "tok_a" + unique, "tok_b" + unique })
+        {
+            Assert.Contains("<td>" + token + "</td>", view);
+            Assert.Contains("<option value=\"" + token + "\">", charge);
+        }
+    }
+
+    [Fact]
+    public async Task ChargeOfASavedCardAnswersItsAuthCodeOrTheError()
+    {
+        var id = await site.RegisterCustomer("Marta" + unique);
+        await site.Get("Customer/Card/Create.aspx?id=" + id);
+        await site.Call("Customer/Card/Create.aspx", "PostCustomerCardAction", new { TokenCard = "tok_" + unique });
+
+        Task<string> Charge(string amount) =>
+            site.Call("Customer/Charge.aspx", "ChargeCustomerAction", new { token = "tok_" + unique, amount, description = "Order" });
+        Assert.Matches("^Success AuthCode: \\w+$", await Charge("150.50"));
+        Assert.Equal("Error: Amount string cannot be parsed", await Charge("abc"));
+        Assert.StartsWith("Error: ", await Charge("0"));
+    }
+
+    [Fact]
+    public async Task EditOpens()
+    {
+        Assert.Contains("<h1>Edit a customer</h1>", await site.Get("Customer/Edit.aspx"));
     }
 }

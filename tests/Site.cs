@@ -1,6 +1,7 @@
 using System.Net;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 
 namespace GardeRix.Tests;
 
@@ -32,5 +33,13 @@ public class Site
     public async Task<string> CreateCustomer(string name)
     {
         return await Call("Customer/Create.aspx", "CreateCustomerAction", new { name, email = name + "@example.test" });
+    }
+
+    // Registers a customer under a name of its own and answers the id that the customer list links to.
+    public async Task<string> RegisterCustomer(string name)
+    {
+        Assert.StartsWith("Success", await CreateCustomer(name));
+        var list = await Get("Customer/Principal.aspx");
+        return Regex.Match(list, "<td>" + name + "</td>.*?View\\.aspx\\?id=([^\"]+)", RegexOptions.Singleline).Groups[1].Value;
     }
 }

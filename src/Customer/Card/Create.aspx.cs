@@ -34,9 +34,10 @@ namespace GardeRix.Customer.Card
         [WebMethod(EnableSession = true)]
         public static string PostCustomerCardAction(string TokenCard)
         {
+            String id = customerId;
             CustomerCardResponse customerCard = Task.Run(async () =>
             {
-                var result = await PostCustomerCard(TokenCard, customerId);
+                var result = await PostCustomerCard(TokenCard, id);
                 return result;
             }).GetAwaiter().GetResult();
 
