@@ -82,7 +82,7 @@ namespace GardeRix
           {"amount", decAmount},
           {"description", description},
           // ReferenceId should be unique.
-          {"reference", "ABC123"},
+          {"reference", Guid.NewGuid().ToString("N")},
           {"source", token},
           {"metadata", metaData},
 

@@ -33,18 +33,26 @@ public class CustomerTests
     [Fact]
     public async Task ViewShowsTheCustomer()
     {
-        var id = await site.RegisterCustomer("Sara" + unique);
+        var id = await site.RegisterCustomer("<b>Sara" + unique);
         var view = await site.Get("Customer/View.aspx?id=" + id);
-        Assert.Matches("lbName\">Sara" + unique + "<", view);
-        Assert.Matches("lbEmail\">Sara" + unique + "@example.test<", view);
+        Assert.Matches("lbName\">&lt;b&gt;Sara" + unique + "<", view);
+        Assert.Matches("lbEmail\">&lt;b&gt;Sara" + unique + "@example.test<", view);
         Assert.Matches("lbActive\">SI<", view);
+    }
+
+    [Fact]
+    public async Task PagesOfAnUnknownCustomerShowTheError()
+    {
+        foreach (var page in new[] { "View.aspx", "Card/Create.aspx", "Charge.aspx" })
+            Assert.Contains("Error: Customer could not be retrieved", await site.Get("Customer/" + page + "?id=unknown"));
     }
 
     [Fact]
     public async Task CardsAddedByTokenShowOnViewAndCharge()
     {
-        var id = await site.RegisterCustomer("Tomas" + unique);
-        Assert.Contains("Tomas" + unique, await site.Get("Customer/Card/Create.aspx?id=" + id));
+        var id = await site.RegisterCustomer("<b>Tomas" + unique);
+        Assert.Contains("&lt;b&gt;Tomas" + unique, await site.Get("Customer/Card/Create.aspx?id=" + id));
+        Assert.Equal("Error: Card could not be saved", await site.Call("Customer/Card/Create.aspx", "PostCustomerCardAction", new { TokenCard = "" }));
         foreach (var token in new[] { "tok_a" + unique, "tok_b" + unique })
             Assert.Equal("Success", await site.Call("Customer/Card/Create.aspx", "PostCustomerCardAction", new { TokenCard = token }));
 
@@ -55,6 +63,7 @@ public class CustomerTests
             Assert.Contains("<td>" + token + "</td>", view);
             Assert.Contains("<option value=\"" + token + "\">", charge);
         }
+        Assert.Contains("&lt;b&gt;Tomas" + unique, charge);
     }
 
     [Fact]
@@ -69,6 +78,8 @@ public class CustomerTests
         Assert.Matches("^Success AuthCode: \\w+$", await Charge("150.50"));
         Assert.Equal("Error: Amount string cannot be parsed", await Charge("abc"));
         Assert.StartsWith("Error: ", await Charge("0"));
+        Assert.Equal("Error: Payment could not be processed",
+            await site.Call("Customer/Charge.aspx", "ChargeCustomerAction", new { token = "", amount = "10", description = "Order" }));
     }
 
     [Fact]

@@ -40,6 +40,6 @@ public class Site
     {
         Assert.StartsWith("Success", await CreateCustomer(name));
         var list = await Get("Customer/Principal.aspx");
-        return Regex.Match(list, "<td>" + name + "</td>.*?View\\.aspx\\?id=([^\"]+)", RegexOptions.Singleline).Groups[1].Value;
+        return Regex.Match(list, "<td>" + WebUtility.HtmlEncode(name) + "</td>.*?View\\.aspx\\?id=([^\"]+)", RegexOptions.Singleline).Groups[1].Value;
     }
 }

@@ -21,7 +21,12 @@ namespace GardeRix.Customer
                     var result = await GetCustomer(id);
                     return result;
                 }).GetAwaiter().GetResult();
-                lbCustomerName.Text = customer.result.name;
+                if (customer == null || customer.result == null)
+                {
+                    lbCustomerName.Text = "Error: Customer could not be retrieved";
+                    return;
+                }
+                lbCustomerName.Text = Server.HtmlEncode(customer.result.name);
                 ddCards.DataSource = customer.result.cards;
                 ddCards.DataBind();
             }
@@ -39,6 +44,10 @@ namespace GardeRix.Customer
                 return result;
             }).GetAwaiter().GetResult();
 
+            if (charge == null)
+            {
+                return "Error: Payment could not be processed";
+            }
             if (charge.error != null)
             {
                 return "Error: " + charge.error.message;
@@ -107,7 +116,7 @@ namespace GardeRix.Customer
                 {
                   {"amount", decAmount},
                   {"description", description},
-                  {"reference", "ABC123"},
+                  {"reference", Guid.NewGuid().ToString("N")},
                   {"source", token},
                   {"metadata", mapToMetadata() }
                 };

@@ -18,7 +18,9 @@ namespace GardeRix.Customer
                 var result = await GetCustomers();
                 return result;
             }).GetAwaiter().GetResult();
-            grCustomers.DataSource = customers.result.customers;
+            if (customers == null)
+                grCustomers.EmptyDataText = "Error: Customers could not be listed";
+            grCustomers.DataSource = (object)customers?.result.customers ?? new object[0];
             grCustomers.DataBind();
 
 

@@ -21,8 +21,13 @@ namespace GardeRix.Customer
                     var result = await GetCustomer(id);
                     return result;
                 }).GetAwaiter().GetResult();
-                lbName.Text = customer.result.name;
-                lbEmail.Text = customer.result.email;
+                if (customer == null || customer.result == null)
+                {
+                    lbName.Text = "Error: Customer could not be retrieved";
+                    return;
+                }
+                lbName.Text = Server.HtmlEncode(customer.result.name);
+                lbEmail.Text = Server.HtmlEncode(customer.result.email);
                 lbActive.Text = customer.result.active ? "SI" : "NO";
                 gvCards.DataSource = customer.result.cards;
                 gvCards.DataBind();

@@ -94,7 +94,7 @@ namespace GardeRix.Terminal
                 System.Console.WriteLine(e.Message);
                 System.Console.WriteLine(e.StackTrace);
             }
-            return null;
+            return new PaymentResponse { error = new SrPagoApi.Response.Error { code = "Exception" } };
         }
 
         private void btnBack_Click(object sender, EventArgs e)

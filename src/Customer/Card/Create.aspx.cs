@@ -26,7 +26,13 @@ namespace GardeRix.Customer.Card
                     var result = await GetCustomer(id);
                     return result;
                 }).GetAwaiter().GetResult();
-                lbCustomerName.Text = customer.result.name;
+                if (customer == null || customer.result == null)
+                {
+                    lbCustomerName.Text = "Error: Customer could not be retrieved";
+                    customerId = null;
+                    return;
+                }
+                lbCustomerName.Text = Server.HtmlEncode(customer.result.name);
                 customerId = customer.result.id;
             }
         }
@@ -41,6 +47,10 @@ namespace GardeRix.Customer.Card
                 return result;
             }).GetAwaiter().GetResult();
 
+            if (customerCard == null)
+            {
+                return "Error: Card could not be saved";
+            }
             if (customerCard.error != null)
             {
                 return "Error: " + customerCard.error.message;
