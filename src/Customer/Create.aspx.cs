@@ -21,15 +21,15 @@ namespace GardeRix.Customer
     public static string CreateCustomerAction(string name, string email)
     {
       var result = Task.Run(async () => {
-        var payResponse = await CreateCustomer(name,email);
-        return payResponse;
+        var customerResponse = await CreateCustomer(name,email);
+        return customerResponse;
       }).GetAwaiter().GetResult();
       if (result == null)
         return "Error: Customer could not be registered";
       if (result.error != null)
         return "Error: " + result.error.message;
       else{
-        String customerName = (String)result.result.name;
+        String customerName = result.result.name;
         String returnMessage = "Customer " + customerName + " was registered.";
         return "Success: " + returnMessage;
       }

@@ -32,8 +32,8 @@ namespace GardeRix.Terminal
         public static string GetTerminalsAction()
         {
             var result = Task.Run(async () => {
-                var payResponse = await getTerminals();
-                return payResponse;
+                var terminalResponse = await getTerminals();
+                return terminalResponse;
             }).GetAwaiter().GetResult();
             return new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(result);
         }
